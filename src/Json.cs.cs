@@ -42,7 +42,7 @@ public class Json: MonoBehaviour, UnityScript.Scripting.IEvaluationDomainProvide
     public virtual System.Collections.IEnumerator load_jenkins_data ()
     {
         var context = new Json.JenkinsEvaluationContext(this);
-        context.url = "http://jenkins.example:8080/api/json";
+        context.url = jenkins_url;
         context.www = new WWW(context.url);
         yield return context.www;
         jenkins_data = UnityScript.Scripting.Evaluator.Eval (context, context.www.text);
@@ -98,6 +98,8 @@ public class Json: MonoBehaviour, UnityScript.Scripting.IEvaluationDomainProvide
         public JenkinsEvaluationContext () {}
     }
     public System.Object next_update;
+    
+    public string jenkins_url = "http://jenkins.example:8080/api/json";
     
     public System.Object jenkins_data;
     
