@@ -36,7 +36,6 @@ namespace Boo.Lang.Runtime
             throw new NotSupportedException(operatorName);
         }
 
-        // The target's field name (the target itself where name is empty), indexed by args[0].
         public static object GetSlice (object target, string name, object[] args)
         {
             if (name.Length > 0)
