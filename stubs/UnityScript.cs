@@ -49,10 +49,11 @@ namespace UnityScript.Scripting
             var domain = context.provider.GetEvaluationDomain();
             if (domain.engine == null) {
                 var references = context.provider.GetAssemblyReferences();
+                var imports = context.provider.GetImports();
                 domain.engine = new Engine(options => options.AllowClr(references));
                 foreach (var assembly in references)
                     foreach (var type in assembly.GetExportedTypes())
-                        if (Array.IndexOf(context.provider.GetImports(), type.Namespace) >= 0)
+                        if (Array.IndexOf(imports, type.Namespace) >= 0)
                             domain.engine.SetValue(type.Name, TypeReference.CreateTypeReference(domain.engine, type));
             }
             return domain.engine.Evaluate("(" + code + ")").ToObject();
