@@ -45,7 +45,7 @@ public class Json: MonoBehaviour, UnityScript.Scripting.IEvaluationDomainProvide
         context.url = jenkins_url;
         context.www = new WWW(context.url);
         yield return context.www;
-        jenkins_data = UnityScript.Scripting.Evaluator.Eval (context, context.www.text);
+        jenkins_data = UnityScript.Scripting.Evaluator.Eval (context, "JSON.parse(" + System.Text.Json.JsonSerializer.Serialize(context.www.text) + ")");
         handle_jenkins_data();
     }
     

@@ -51,6 +51,8 @@ public class BoardTests: IDisposable {
         Assert.Equal("(3, 6, 0) (7, 1, 1) red (0, 0, 0)", cube("c"));
         Assert.Equal("(11, 6, 0) (7, 1, 1) red (0, 0, 0)", cube("d"));
         Assert.Equal("(-13, 4, 0) (7, 1, 1) red (0, 0, 0)", cube("7"));
+        jobs = "{jobs: []}";
+        Assert.ThrowsAny<Exception>(() => json.Start());
     }
 
     [Fact]
