@@ -28,7 +28,7 @@ public class Json: MonoBehaviour, UnityScript.Scripting.IEvaluationDomainProvide
                 var _j = RuntimeServices.GetSlice(RuntimeServices.GetSlice(RuntimeServices.GetSlice(this, "jenkins_data", new object[]{"jobs"}), string.Empty, new object[]{j}), string.Empty, new object[]{"name"});
             if (!(_j is string))
                 _j = RuntimeServices.Coerce(_j, typeof(string));
-                var/*UnityEngine::GameObject*/ g = GameObject.Find((string)_j);
+                GameObject g = GameObject.Find((string)_j);
                 g.transform.Rotate(60 * Time.deltaTime, 0, 0);
             }
         }
@@ -57,7 +57,7 @@ public class Json: MonoBehaviour, UnityScript.Scripting.IEvaluationDomainProvide
             var _j = RuntimeServices.GetSlice(RuntimeServices.GetSlice(RuntimeServices.GetSlice(this, "jenkins_data", new object[]{"jobs"}), string.Empty, new object[]{j}), string.Empty, new object[]{"name"});
             if (!(_j is string))
                 _j = RuntimeServices.Coerce(_j, typeof(string));
-            var/*UnityEngine::GameObject*/ g = GameObject.Find((string)_j);
+            GameObject g = GameObject.Find((string)_j);
             if (!g)
                 g = GameObject.CreatePrimitive(PrimitiveType.Cube);
             var _g = RuntimeServices.GetSlice(RuntimeServices.GetSlice(RuntimeServices.GetSlice(this, "jenkins_data", new object[]{"jobs"}), string.Empty, new object[]{j}), string.Empty, new object[]{"name"});
