@@ -25,10 +25,10 @@ public class Json: MonoBehaviour, UnityScript.Scripting.IEvaluationDomainProvide
         {
             if (RuntimeServices.EqualityOperator(RuntimeServices.GetSlice(RuntimeServices.GetSlice(RuntimeServices.GetSlice(this, "jenkins_data", new object[]{"jobs"}), string.Empty, new object[]{j}), string.Empty, new object[]{"color"}), "blue_anime") || RuntimeServices.EqualityOperator(RuntimeServices.GetSlice(RuntimeServices.GetSlice(RuntimeServices.GetSlice(this, "jenkins_data", new object[]{"jobs"}), string.Empty, new object[]{j}), string.Empty, new object[]{"color"}), "red_anime") || RuntimeServices.EqualityOperator(RuntimeServices.GetSlice(RuntimeServices.GetSlice(RuntimeServices.GetSlice(this, "jenkins_data", new object[]{"jobs"}), string.Empty, new object[]{j}), string.Empty, new object[]{"color"}), "aborted_anime"))
             {
-                var _j = RuntimeServices.GetSlice(RuntimeServices.GetSlice(RuntimeServices.GetSlice(this, "jenkins_data", new object[]{"jobs"}), string.Empty, new object[]{j}), string.Empty, new object[]{"name"});
-            if (!(_j is string))
-                _j = RuntimeServices.Coerce(_j, typeof(string));
-                GameObject g = GameObject.Find((string)_j);
+                var job_name = RuntimeServices.GetSlice(RuntimeServices.GetSlice(RuntimeServices.GetSlice(this, "jenkins_data", new object[]{"jobs"}), string.Empty, new object[]{j}), string.Empty, new object[]{"name"});
+                if (!(job_name is string))
+                    job_name = RuntimeServices.Coerce(job_name, typeof(string));
+                GameObject g = GameObject.Find((string)job_name);
                 g.transform.Rotate(60 * Time.deltaTime, 0, 0);
             }
         }
@@ -54,10 +54,10 @@ public class Json: MonoBehaviour, UnityScript.Scripting.IEvaluationDomainProvide
         int x = -13, y = 6, xmove = x, ymove = y, xgap = 8, ygap = -2;
         for (var j = 0; RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThan", j, UnityRuntimeServices.GetProperty(RuntimeServices.GetSlice(this, "jenkins_data", new object[]{"jobs"}), "length"))); j++)
         {
-            var _j = RuntimeServices.GetSlice(RuntimeServices.GetSlice(RuntimeServices.GetSlice(this, "jenkins_data", new object[]{"jobs"}), string.Empty, new object[]{j}), string.Empty, new object[]{"name"});
-            if (!(_j is string))
-                _j = RuntimeServices.Coerce(_j, typeof(string));
-            GameObject g = GameObject.Find((string)_j);
+            var job_name = RuntimeServices.GetSlice(RuntimeServices.GetSlice(RuntimeServices.GetSlice(this, "jenkins_data", new object[]{"jobs"}), string.Empty, new object[]{j}), string.Empty, new object[]{"name"});
+            if (!(job_name is string))
+                job_name = RuntimeServices.Coerce(job_name, typeof(string));
+            GameObject g = GameObject.Find((string)job_name);
             if (!g)
                 g = GameObject.CreatePrimitive(PrimitiveType.Cube);
             var _g = RuntimeServices.GetSlice(RuntimeServices.GetSlice(RuntimeServices.GetSlice(this, "jenkins_data", new object[]{"jobs"}), string.Empty, new object[]{j}), string.Empty, new object[]{"name"});
