@@ -60,10 +60,7 @@ public class Json: MonoBehaviour, UnityScript.Scripting.IEvaluationDomainProvide
             GameObject g = GameObject.Find((string)job_name);
             if (!g)
                 g = GameObject.CreatePrimitive(PrimitiveType.Cube);
-            var _g = RuntimeServices.GetSlice(RuntimeServices.GetSlice(RuntimeServices.GetSlice(this, "jenkins_data", new object[]{"jobs"}), string.Empty, new object[]{j}), string.Empty, new object[]{"name"});
-            if (!(_g is string))
-                _g = RuntimeServices.Coerce(_g, typeof(string));
-            g.name = (string)_g;
+            g.name = (string)job_name;
             g.transform.localScale = new Vector3(7,1,1);
             if (RuntimeServices.EqualityOperator(RuntimeServices.GetSlice(RuntimeServices.GetSlice(RuntimeServices.GetSlice(this, "jenkins_data", new object[]{"jobs"}), string.Empty, new object[]{j}), string.Empty, new object[]{"color"}), "blue") || RuntimeServices.EqualityOperator(RuntimeServices.GetSlice(RuntimeServices.GetSlice(RuntimeServices.GetSlice(this, "jenkins_data", new object[]{"jobs"}), string.Empty, new object[]{j}), string.Empty, new object[]{"color"}), "blue_anime"))
                 g.renderer.material = GameObject.Find("GreenCube").renderer.material;
