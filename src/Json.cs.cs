@@ -100,11 +100,11 @@ public class Json: MonoBehaviour, UnityScript.Scripting.IEvaluationDomainProvide
     
     public System.Object jenkins_data;
     
-    private UnityScript.Scripting.EvaluationDomain d;
+    private UnityScript.Scripting.EvaluationDomain evaluation_domain;
     
     public virtual UnityScript.Scripting.EvaluationDomain GetEvaluationDomain ()
     {
-        return d ?? (d = new UnityScript.Scripting.EvaluationDomain());
+        return evaluation_domain ?? (evaluation_domain = new UnityScript.Scripting.EvaluationDomain());
     }
     
     public virtual System.String[] GetImports ()
